@@ -86,6 +86,7 @@ namespace System.Data.Linq
         private readonly List<TEntity> inserts = new List<TEntity>();
         private readonly List<TEntity> deletes = new List<TEntity>();
         private List<TEntity> rows;
+        private IQueryable<TEntity> query;
 
         internal Table(DataContext context)
         {
@@ -99,7 +100,7 @@ namespace System.Data.Linq
 
         private IQueryable<TEntity> Query
         {
-            get { return Rows.AsQueryable(); }
+            get { return query ??= Rows.AsQueryable(); }
         }
 
         public Type ElementType
