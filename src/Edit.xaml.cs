@@ -1,5 +1,6 @@
 using System;
 using System.Data.Linq;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -46,7 +47,7 @@ namespace HouseholdBook
                 // values.
                 setForm();
             }
-            else
+            else if (NO == -1)
             {
                 ((ApplicationBarIconButton)ApplicationBar.Buttons[1]).IsEnabled = false;
             }
@@ -63,9 +64,9 @@ namespace HouseholdBook
         {
             AccountTable getAccount = db.AccountTable.Where(accounttable => accounttable.No == NO).First();
 
-            // The date is rebuilt as month/day/year text, so parsing depends on the current
-            // culture reading that order.
-            Date.Value = DateTime.Parse(getAccount.Month + "/" + getAccount.Day + "/" + getAccount.Year);
+            // The date is rebuilt as month/day/year text and read in that order whatever the
+            // phone's culture.
+            Date.Value = DateTime.Parse(getAccount.Month + "/" + getAccount.Day + "/" + getAccount.Year, CultureInfo.InvariantCulture);
             Name.Text = getAccount.Name;
             // Only one of Income and Expense is non-zero, so that one is shown as the amount.
             Amount.Text = ((getAccount.Income == 0) ? getAccount.Expense : getAccount.Income).ToString();

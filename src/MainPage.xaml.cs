@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Linq;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -351,8 +352,10 @@ namespace HouseholdBook
                 eventFlg = false;
 
                 // StartTime is set to the first of this month before the handlers are attached, so
-                // this assignment starts no search.
-                StartTime.Value = DateTime.Parse(DateTime.Now.ToString("MM/01/yyyy"));
+                // this assignment starts no search. EndTime is cleared, so that its assignment below
+                // changes it even on a month's last day, when the picker already holds that date.
+                StartTime.Value = DateTime.Parse(DateTime.Now.ToString("MM/01/yyyy", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
+                EndTime.Value = null;
                 // From here on, any change to either date or to the item reruns DetailTable.
                 StartTime.ValueChanged += new EventHandler<DateTimeValueChangedEventArgs>(Period_ValueChanged);
                 EndTime.ValueChanged += new EventHandler<DateTimeValueChangedEventArgs>(Period_ValueChanged);
@@ -365,7 +368,7 @@ namespace HouseholdBook
                 string lastDay = tmpDate.Day.ToString();
                 // This EndTime assignment comes after the handler is attached, so it fires
                 // Period_ValueChanged and fills the detail table on the first visit.
-                EndTime.Value = DateTime.Parse(DateTime.Now.ToString("MM/" + lastDay + "/yyyy"));
+                EndTime.Value = DateTime.Parse(DateTime.Now.ToString("MM/" + lastDay + "/yyyy", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
             }
             else
             {

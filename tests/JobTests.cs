@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows;
@@ -14,11 +15,13 @@ using Xunit;
 namespace HouseholdBook.Tests
 {
     // Each test starts the app as the phone does, on an empty store, and drives it with the phone's commands.
-    public class JobTests
+    public class JobTests : IDisposable
     {
+        private static readonly CultureInfo DayFirst = new CultureInfo("en-GB");
         private static readonly string[] Months = { "April", "May", "June", "July", "August", "September", "October", "November", "December", "January", "February", "March" };
         private static readonly DateTime ThisMonth = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
         private readonly Phone phone = new Phone(TextWriter.Null);
+        private readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
         public JobTests()
         {
@@ -27,6 +30,11 @@ namespace HouseholdBook.Tests
             if (Directory.Exists(store))
                 Directory.Delete(store, true);
             phone.Launch();
+        }
+
+        public void Dispose()
+        {
+            CultureInfo.CurrentCulture = culture;
         }
 
         private void Run(params string[] lines)
@@ -73,6 +81,12 @@ namespace HouseholdBook.Tests
             Assert.Equal(ThisMonth.AddMonths(1).AddDays(-1), Find<DatePicker>("EndTime").Value);
             Assert.Equal("すべて", Find<ListPicker>("ItemPicker").SelectedItem);
             Assert.True(Find<ApplicationBarIconButton>("addBtn").IsEnabled);
+
+            // A phone whose culture puts the day before the month starts on the same period.
+            CultureInfo.CurrentCulture = DayFirst;
+            phone.Launch();
+            Assert.Equal(ThisMonth, Find<DatePicker>("StartTime").Value);
+            Assert.Equal(ThisMonth.AddMonths(1).AddDays(-1), Find<DatePicker>("EndTime").Value);
         }
 
         [Fact]
@@ -99,6 +113,8 @@ namespace HouseholdBook.Tests
         [Fact]
         public void ChangeFromEitherListUpdatesTheOpenedEntry()
         {
+            // The form keeps the entry's date on a phone whose culture puts the day before the month.
+            CultureInfo.CurrentCulture = DayFirst;
             Add(ThisMonth.AddDays(4), "給料", "Income", "300000", "給与");
             Run("select MonthListBox 0");
             Assert.IsType<Edit>(phone.Page);

@@ -116,7 +116,8 @@ namespace Microsoft.Phone.Controls
 
     public class DatePicker : FrameworkElement
     {
-        private DateTime? value = DateTime.Now;
+        // A new picker holds today's date, as the toolkit's does.
+        private DateTime? value = DateTime.Now.Date;
 
         public event EventHandler<DateTimeValueChangedEventArgs> ValueChanged;
 
