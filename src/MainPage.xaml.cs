@@ -653,10 +653,10 @@ namespace HouseholdBook
 
         #region[画面遷移]
 
-        private void NavigateToEdit(int index)
+        private void NavigateToEdit(int no)
         {
             // The entry's No goes to the edit page as the No query parameter.
-            NavigationService.Navigate(new Uri("/Edit.xaml?No=" + index, UriKind.Relative));
+            NavigationService.Navigate(new Uri("/Edit.xaml?No=" + no, UriKind.Relative));
         }
 
         #endregion
