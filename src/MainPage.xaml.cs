@@ -311,7 +311,7 @@ namespace HouseholdBook
             //データベースコンテキスト
             AccountDataContext dataContext = new AccountDataContext(@"isostore:/AccountDB.sdf");
 
-            List<string> s = dataContext.AccountTable
+            List<string> items = dataContext.AccountTable
                              .Where(accounttable => accounttable.Item != "")
                              .OrderBy(accounttable => accounttable.Item)
                              .Select(accounttable => accounttable.Item)
@@ -320,9 +320,9 @@ namespace HouseholdBook
 
             // Putting the "all" entry at index 0 makes it the first choice. DetailTable compares
             // against this exact text.
-            s.Insert(0, "すべて");
+            items.Insert(0, "すべて");
 
-            ItemPicker.ItemsSource = s;
+            ItemPicker.ItemsSource = items;
         }
         #endregion
 
