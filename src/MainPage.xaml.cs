@@ -48,9 +48,9 @@ namespace HouseholdBook
 
                 // On first run, an empty list is inserted and submitted, so the new database
                 // starts with no entries.
-                List<AccountTable> accountobjcts = new List<AccountTable>();
+                List<AccountTable> accountobjects = new List<AccountTable>();
 
-                dataContext.AccountTable.InsertAllOnSubmit(accountobjcts);
+                dataContext.AccountTable.InsertAllOnSubmit(accountobjects);
 
                 dataContext.SubmitChanges();
             }
