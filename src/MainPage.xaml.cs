@@ -112,8 +112,7 @@ namespace HouseholdBook
             AccountDataContext dataContext = new AccountDataContext(@"isostore:/AccountDB.sdf");
 
             //現在の4月以降は今年、1月から3月までは去年の年度へ
-            DateTime tmpNow = DateTime.Now;
-            int monthnow = int.Parse(tmpNow.ToString("MM"));
+            int monthnow = int.Parse(DateTime.Now.ToString("MM"));
             int year = int.Parse(DateTime.Now.ToString("yyyy"));
             // Fiscal years run April to March, so January to March belong to the previous year's
             // fiscal year. Example: in February 2024, year becomes 2023 and nextyear 2024,
