@@ -82,7 +82,7 @@ namespace HouseholdBook
 
             // TryParse accepts a leading sign and surrounding spaces, for example "-5" or " 5".
             // The extra checks refuse these, so only plain digits pass.
-            if (Name.Text != "" && Amount.Text != "" && Amount.Text != "" && (isNumber) && (!Amount.Text.Contains(" ")) && (!Amount.Text.Contains("-")) && (!Amount.Text.Contains(".")) && (!Amount.Text.Contains("#")) && (!Amount.Text.Contains("*")))
+            if (Name.Text != "" && Amount.Text != "" && (isNumber) && (!Amount.Text.Contains(" ")) && (!Amount.Text.Contains("-")) && (!Amount.Text.Contains(".")) && (!Amount.Text.Contains("#")) && (!Amount.Text.Contains("*")))
             {
                 // Digits that parse to zero, such as "000", are still refused.
                 if (int.Parse(Amount.Text) != 0)
